@@ -170,7 +170,7 @@ namespace Farmageddon
                         RadarBlip blip = new RadarBlip(T2DRadarBlip, Radar, cow);
                         // Cow blips keep the cow's tint but with very low alpha, so farms stand
                         // out on the radar.
-                        blip.DrawColor = new Color(cow.CowColor.R, cow.CowColor.G, cow.CowColor.B, 20);
+                        blip.DrawColor = new Color(cow.CowColor.R, cow.CowColor.G, cow.CowColor.B, (byte)20);
                         RadarBlips.Add(blip);
                     }
                 }

@@ -221,7 +221,7 @@ namespace Farmageddon
         /// <summary>
         /// Adds a new screen to the screen manager.
         /// </summary>
-        public void AddScreen(GameScreen Screen, PlayerIndex? controllingPlayer)
+        public void AddScreen(GameScreen Screen, PlayerIndex? controllingPlayer = null)
         {
             Screen.ControllingPlayer = controllingPlayer;
             Screen.ScreenManager = this;

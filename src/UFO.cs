@@ -26,6 +26,8 @@ namespace Farmageddon
 
 
         public int counter = 0;
+        // The number of updates between two methane refuels, which counter counts up to.
+        public int restockTime = 600;
         public int floatcounter = 0;
         private float float_offset;
         Int32 ActiveWeaponIndex = 0;
