@@ -16,10 +16,16 @@ namespace Farmageddon
         public Planet Planet;
         public float PlanetPos;
 
+        float startPos;
+
         /// <summary>
-        /// The home angle that HClampToStartPos measures from.
+        /// The home angle that HClampToStartPos measures from; setting it puts the sprite there.
         /// </summary>
-        public float StartPos;
+        public float StartPos
+        {
+            get { return startPos; }
+            set { startPos = PlanetPos = value; }
+        }
 
         public PlanetSprite(Texture2D Texture, Planet Parent)
             : base(Texture)
