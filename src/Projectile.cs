@@ -53,7 +53,7 @@ namespace Farmageddon
             //Use this value, it decaps the value angle from the current plannets angle
 
             PlanetPos = (float)(Angle - Planet.Rotation);
-            RelOrigin = new Vector2(Graphic.Width / 2, Graphic.Height / 2 + (float)y);
+            RelOrigin = new Vector2(Graphic.Width / 2, Graphic.Height / 2 + (float)mag);
 
         }
 

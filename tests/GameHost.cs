@@ -154,15 +154,16 @@ static class Level
     }
 
     /// <summary>
-    /// Gameplay updates with player one's pad held in this state.
+    /// Gameplay updates with player one's pad pressed into this state on the first and held
+    /// in it after.
     /// </summary>
     public static void Play(this GameplayScreen level, GamePadState pad, int updates = 1)
     {
+        InputState input = GameHost.Pad(pad);
         for (int i = 0; i < updates; i++)
         {
-            InputState input = GameHost.Pad(pad);
-            input.LastGamePadStates[0] = pad;
             level.HandleInput(input);
+            input.LastGamePadStates[0] = pad;
         }
     }
 
