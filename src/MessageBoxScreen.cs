@@ -6,14 +6,13 @@ namespace Farmageddon
 {
     /// <summary>
     /// A popup that darkens the screens under it and shows a message in a box. Select raises
-    /// Accepted, cancel raises Cancelled, and either closes it.
+    /// Accepted; select and cancel both close it.
     /// </summary>
     class MessageBoxScreen : GameScreen
     {
         protected string message;
 
         public event EventHandler<PlayerIndexEventArgs> Accepted;
-        public event EventHandler<PlayerIndexEventArgs> Cancelled;
 
         public MessageBoxScreen(string message, bool includeUsageText = true)
         {
@@ -39,8 +38,6 @@ namespace Farmageddon
             }
             else if (input.IsMenuCancel(ControllingPlayer, out playerIndex))
             {
-                if (Cancelled != null)
-                    Cancelled(this, new PlayerIndexEventArgs(playerIndex));
                 ExitScreen();
             }
         }
