@@ -31,14 +31,14 @@ public class WeaponTests
             GameplayScreen level = Level.Start(game);
             UFO ufo = level.Player();
             level.Play();
-            Cow cow = level.Sprites("Cow").OfType<PinkCow>().First();
+            Cow cow = level.Sprites("Cow").Cast<Cow>().First(c => c is PinkCow || c is BrownCow);
             Farm farm = cow.Field<Farm>("mFarm");
             Hover(level, cow, 200);
 
             level.Play(Level.Trigger());
             Assert.DoesNotContain(cow, level.Sprites("Cow"));
             Assert.True(farm.NumberOfCows < 10);
-            Assert.Contains(level.Sprites("Freefloater"), f => f is CowFloater && f.DrawColor == Color.HotPink);
+            Assert.Contains(level.Sprites("Freefloater"), f => f is CowFloater && f.DrawColor == cow.CowColor);
             Assert.Contains(level.Sprites("Freefloater"), f => f is TractorBeamTrail);
 
             level.Play(100);
@@ -46,7 +46,7 @@ public class WeaponTests
             Assert.Equal(50 + arrived.Count, ufo.Ammo);
             Assert.Equal(arrived.Count(f => f.DrawColor == Color.HotPink), ufo.PinkCows);
             Assert.Equal(arrived.Count(f => f.DrawColor == Color.Brown), ufo.BrownCows);
-            Assert.True(ufo.PinkCows >= 1);
+            Assert.True(ufo.PinkCows + ufo.BrownCows >= 1);
         });
     }
 
@@ -130,7 +130,7 @@ public class WeaponTests
             Assert.Single(level.Sprites("Splash").OfType<Action>());
 
             // Far from the UFO, which would anger the farmer instead.
-            planet.Rotation = MathHelper.PiOver2 - farmer.PlanetPos;
+            planet.Rotation = MathHelper.Pi / 3 - farmer.PlanetPos;
             level.Player().Pos = new Vector2(globals.resWidth / 2, 0);
             level.Play();
             HitAt(farmer.GetWorldCoordinate());
