@@ -13,13 +13,11 @@ namespace Farmageddon
 
         public int Level = 1;
         protected UFO mUFO;
-        protected ContentManager mContent;
 
         public Beam(UFO ufo, Texture2D Texture, ContentManager content)
             : base(Texture)
         {
             mUFO = ufo;
-            mContent = content;
         }
 
         public bool CanUpgrade()
