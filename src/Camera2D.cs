@@ -105,12 +105,11 @@ namespace Farmageddon
 		public Matrix get_transformation(GraphicsDevice graphicsDevice)
 		{
 			// Moves Pos to the origin, rotates and scales around it, then shifts it to the
-			// viewport centre. The translation reads the eased _pos, while the scale reads Zoom,
-			// which returns the target while tweening.
+			// viewport centre. Both read the eased values, _pos and _zoom.
 			_transform =
 				Matrix.CreateTranslation(new Vector3(-_pos.X, -_pos.Y, 0)) *
 					Matrix.CreateRotationZ(Rotation) *
-					Matrix.CreateScale(new Vector3(Zoom, Zoom, 1)) *
+					Matrix.CreateScale(new Vector3(_zoom, _zoom, 1)) *
 					Matrix.CreateTranslation(new Vector3(graphicsDevice.Viewport.Width * 0.5f, graphicsDevice.Viewport.Height * 0.5f, 0));
 			
 			return _transform;

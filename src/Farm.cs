@@ -139,7 +139,7 @@ namespace Farmageddon
                 foreach (Projectile G in SpriteList["Projectile"])
                 {
                     Sprite S = G;
-                    if (S != null && G.dead == false)
+                    if (S != null && G.dead == false && state != farmState.destroyed)
                     {
 
                         Vector2 S2 = S.GetWorldCoordinate();

@@ -125,6 +125,7 @@ namespace Farmageddon
                     if (KOcounter++ >= KO_TIME)
                     {
                         Health = Max_Health;
+                        Z -= 0.2f;
                         KOcounter = 0;
                         CheckState(SpriteList);
                     }
@@ -168,8 +169,7 @@ namespace Farmageddon
                     state = FarmerState.KO;
                   
                     Graphic = Frames["DEAD"];
-                    // Each knock-out adds 0.2 to Z, and nothing in this class removes it, so
-                    // repeated knock-outs keep adding.
+                    // A knocked-out farmer draws 0.2 further back until it recovers.
                     Z += 0.2f;
                     
                 }

@@ -293,7 +293,7 @@ namespace Farmageddon
 
                 // Distance of the UFO from the clamp centre; beyond a 200 pixel dead zone the
                 // planet spins faster the further out the UFO is.
-                int dtop = Player.Clamp.Width / 2 - (int)Player.Pos.X;
+                int dtop = Player.Clamp.Center.X - (int)Player.Pos.X;
                 if (Math.Abs(dtop) > 200)
                     Earth.SpinSpeed = (float)((dtop - Math.Sign(dtop) * 200) / (Player.Clamp.Width / 2F)) * 5E-3F;
                 else
@@ -301,7 +301,7 @@ namespace Farmageddon
 
                 // With the stick released the UFO drifts with the spin, back towards the centre.
                 if (gamePadState.ThumbSticks.Left == Vector2.Zero)
-                    Player.Pos.X += Math.Abs(Player.Clamp.Width / 2 - Player.Pos.X) * Earth.SpinSpeed * 2;
+                    Player.Pos.X += Math.Abs(Player.Clamp.Center.X - Player.Pos.X) * Earth.SpinSpeed * 2;
 
 
 

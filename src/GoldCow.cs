@@ -15,7 +15,7 @@ namespace Farmageddon
 
 		public void RandomizeOrigin()
 		{
-			// Each call seeds a new Random from the clock.
+			// Each call makes a new Random; on .NET each one gets its own seed.
 			Random rand = new Random();
 			float y = RelOrigin.Y;
 			float tpy = y - 500;

@@ -39,7 +39,7 @@ namespace Farmageddon
             }
         }
 
-        public Planet(Texture2D Texture) : base(Texture) { }
+        public Planet(Texture2D Texture) : base(Texture) { Quads = new PlanetQuad[0]; }
 
         public override void SetPosition(Vector2 newPos)
         {
@@ -55,7 +55,7 @@ namespace Farmageddon
             if(this.Graphic == null)
                 return (float)Quads[0].Graphic.Height * 2 * Scale;
             else
-                return (float)Graphic.Height * 2 * Scale;
+                return (float)Graphic.Height * Scale;
         }
 
         public override void Update(GamePadState Pad, Dictionary<String, List<Sprite>> SpriteList)

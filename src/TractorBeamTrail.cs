@@ -33,7 +33,7 @@ namespace Farmageddon
                     vDirection += (Target.Pos - Pos) / 100;
                 }
                 // Once dead, a trail neither updates nor draws again.
-                if (Scale <= 0.05f || Pos.Y < Target.Pos.Y)
+                if (Scale <= 0.05f || (Target != null && Pos.Y < Target.Pos.Y))
                 {
                     dead = true;
                     

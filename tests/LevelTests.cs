@@ -72,6 +72,11 @@ public class LevelTests
             game.Step();
             Assert.Equal(MathHelper.WrapAngle(planet.Rotation - planetAngle),
                          MathHelper.WrapAngle(Angle(blip.Pos - radar.Pos) - blipAngle), 2);
+
+            // The radar is a planet of one texture: no quarters to move, its height its diameter.
+            radar.SetPosition(radar.Pos);
+            radar.SyncRotation();
+            Assert.Equal(radar.Graphic.Height * radar.Scale, radar.Diameter());
         });
     }
 
@@ -84,11 +89,20 @@ public class LevelTests
             UFO ufo = level.Player();
             Vector2 start = ufo.Pos;
 
+            // At rest in the middle of its bounds the UFO neither spins the planet nor drifts.
+            level.Play();
+            Assert.Equal(0, ((Planet)level.Sprites("Planet")[0]).SpinSpeed);
+            Assert.Equal(start, ufo.Pos);
+
             level.Play(new GamePadState(new Vector2(1, -1), Vector2.Zero, 0, 0, new Buttons[0]), 300);
             Assert.True(ufo.Pos.X > start.X && ufo.Pos.Y > start.Y);
             Assert.Equal(ufo.Clamp.Right, ufo.Pos.X);
             Assert.Equal(ufo.Clamp.Bottom, ufo.Pos.Y);
             Assert.True(level.Field<Camera2D>("Camera").Zoom > 0.5f);
+            Camera2D easing = new Camera2D { TweenZoom = true };
+            easing.Zoom = .5f;
+            easing.Update();
+            Assert.Equal(.995f, easing.get_transformation(game.GraphicsDevice).M11, 4);
             Assert.NotEqual(0, ((Planet)level.Sprites("Planet")[0]).SpinSpeed);
             Assert.True(ufo.fuel < UFO.MAX_FUEL);
 

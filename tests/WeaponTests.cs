@@ -40,6 +40,8 @@ public class WeaponTests
             Assert.True(farm.NumberOfCows < 10);
             Assert.Contains(level.Sprites("Freefloater"), f => f is CowFloater && f.DrawColor == cow.CowColor);
             Assert.Contains(level.Sprites("Freefloater"), f => f is TractorBeamTrail);
+            // A trail with no target left floats on with the rest.
+            level.Sprites("Freefloater").Add(new TractorBeamTrail(globals.mCowFrames[0]));
 
             level.Play(100);
             List<Sprite> arrived = level.Sprites("Freefloater").Where(f => f is CowFloater && !f.CanUpdate).ToList();
@@ -109,20 +111,28 @@ public class WeaponTests
             Hover(level, farm, 200);
             Planet planet = farm.Planet;
 
-            void HitAt(Vector2 target)
+            void HitAt(Vector2 target, int shots = 1)
             {
-                ProjectileCow shot = new ProjectileCow(globals.mCowFrames[0], planet);
-                shot.SetFromWorldCoords(target);
-                level.Sprites("Projectile").Add(shot);
+                for (int i = 0; i < shots; i++)
+                {
+                    ProjectileCow shot = new ProjectileCow(globals.mCowFrames[0], planet);
+                    shot.SetFromWorldCoords(target);
+                    level.Sprites("Projectile").Add(shot);
+                }
                 level.Play();
             }
 
+            // The last blow is two shots in one update, aimed low enough for the burnt-out
+            // farm's hit box to hold the second too; the farm still falls once.
+            int farms = globals.getFarmTotal();
             List<Farm.farmState> states = new List<Farm.farmState>();
             while (farm.state != Farm.farmState.destroyed && states.Count < 10)
             {
-                HitAt(farm.GetWorldCoordinate() + new Vector2(0, 100));
+                bool last = states.Count == 5;
+                HitAt(farm.GetWorldCoordinate() + new Vector2(0, last ? 180 : 100), last ? 2 : 1);
                 states.Add(farm.state);
             }
+            Assert.Equal(farms - 1, globals.getFarmTotal());
             Assert.Equal(new[] { Farm.farmState.damaged1, Farm.farmState.damaged2, Farm.farmState.damaged2,
                                  Farm.farmState.damaged3, Farm.farmState.damaged3, Farm.farmState.destroyed }, states);
             Assert.Equal("textures/Farms/Farm4", farm.Graphic.Name);
