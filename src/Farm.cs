@@ -305,7 +305,7 @@ namespace Farmageddon
             // Copied before RandomizeOrigin, which offsets from this value.
             newcow.RelOrigin = RelOrigin;
             // Speed ranges from 0.001 to 0.039.
-            newcow.Speed = ((float)r.Next(1, 40) / 1000.0f);
+            newcow.Speed = r.Next(1, 40) / 1000.0f;
             newcow.StartPos = StartPos;
 
             // Tolerance ranges from 2 to 11 here.

@@ -182,7 +182,7 @@ namespace Farmageddon
 
                 // Converts the restock progress from a whole percentage to the 0..1 fraction the
                 // refuel bar uses.
-                RF.mPercent = (float)getPercent() / 100f;
+                RF.mPercent = getPercent() / 100f;
                 
             }
         }
@@ -233,7 +233,7 @@ namespace Farmageddon
         {
             // With counter 30 and restockTime 120 this gives 25; the int cast truncates rather
             // than rounds.
-            float d = ((float)Player.counter) / ((float)Player.restockTime);
+            float d = (float)Player.counter / Player.restockTime;
 
             d *= 100;
             
@@ -295,7 +295,7 @@ namespace Farmageddon
                 // planet spins faster the further out the UFO is.
                 int dtop = Player.Clamp.Center.X - (int)Player.Pos.X;
                 if (Math.Abs(dtop) > 200)
-                    Earth.SpinSpeed = (float)((dtop - Math.Sign(dtop) * 200) / (Player.Clamp.Width / 2F)) * 5E-3F;
+                    Earth.SpinSpeed = (dtop - Math.Sign(dtop) * 200) / (Player.Clamp.Width / 2F) * 5E-3F;
                 else
                     Earth.SpinSpeed += (0 - Earth.SpinSpeed) / 10;
 
@@ -320,9 +320,9 @@ namespace Farmageddon
                 
                 // PlayerClamp.X is negative, so dclamp is negative and the clamp narrows as the
                 // zoom rises.
-                float dclamp = (float)PlayerClamp.X * Camera.Zoom * 1.5F;
+                float dclamp = PlayerClamp.X * Camera.Zoom * 1.5F;
                 
-                Player.Clamp = new Rectangle((int)(PlayerClamp.X - dclamp / 2) + Player.Graphic.Width, PlayerClamp.Y, (int)((float)PlayerClamp.Width + dclamp) - Player.Graphic.Width * 3, PlayerClamp.Height);
+                Player.Clamp = new Rectangle((int)(PlayerClamp.X - dclamp / 2) + Player.Graphic.Width, PlayerClamp.Y, (int)(PlayerClamp.Width + dclamp) - Player.Graphic.Width * 3, PlayerClamp.Height);
                 #endregion sprite logic
                 if (Player.Repair)
                 {

@@ -53,9 +53,9 @@ namespace Farmageddon
         {
             // With quads, a quarter's height is the radius, so doubling it gives the diameter.
             if(this.Graphic == null)
-                return (float)Quads[0].Graphic.Height * 2 * Scale;
+                return Quads[0].Graphic.Height * 2 * Scale;
             else
-                return (float)Graphic.Height * Scale;
+                return Graphic.Height * Scale;
         }
 
         public override void Update(GamePadState Pad, Dictionary<String, List<Sprite>> SpriteList)

@@ -163,7 +163,7 @@ namespace Farmageddon
 
             // Summing a sine makes float_offset bob between about 0 and 14 pixels over roughly 126
             // frames.
-            float_offset = float_offset + ((float)Math.Sin((float)(floatcounter++) / 20.0f) * .35f);
+            float_offset = float_offset + ((float)Math.Sin(floatcounter++ / 20.0f) * .35f);
             if (Weapons[ActiveWeaponIndex] != null) Weapons[ActiveWeaponIndex].Pos.Y += float_offset;
 
             BoundToClamp(true);
