@@ -53,7 +53,6 @@ namespace Farmageddon
             : base(Texture, Parent)
         {
             state = farmState.standard;
-            Health = 50;
             Health = Max_Health;
 
             // The spawn interval is 120 to 479 updates and stays fixed for each farm.
@@ -138,11 +137,10 @@ namespace Farmageddon
             {
                 foreach (Projectile G in SpriteList["Projectile"])
                 {
-                    Sprite S = G;
-                    if (S != null && G.dead == false && state != farmState.destroyed)
+                    if (G != null && G.dead == false && state != farmState.destroyed)
                     {
 
-                        Vector2 S2 = S.GetWorldCoordinate();
+                        Vector2 S2 = G.GetWorldCoordinate();
                         Vector2 S1 = GetWorldCoordinate();
 
                         float X_Distance = System.Math.Abs(S2.X - S1.X);

@@ -212,19 +212,18 @@ namespace Farmageddon
                 foreach (Projectile p in SpriteList["Projectile"])
                 {
                     
-                    PlanetSprite po = p as PlanetSprite;
-                    if (po != null && !p.dead)
+                    if (p != null && !p.dead)
                     {
 
                         //get vector
-                        Vector2 OtherP = po.GetWorldCoordinate();
+                        Vector2 OtherP = p.GetWorldCoordinate();
 
                         Vector2 MyP = GetWorldCoordinate();
 
                         float mag = (OtherP - MyP).Length();
 
                         //surface distance + distance from center of self => halfsize of self + halfsize of other
-                        float mustBeLessThan = Graphic.Height / 2f + po.Graphic.Width / 2f;
+                        float mustBeLessThan = Graphic.Height / 2f + p.Graphic.Width / 2f;
 
                         if (mustBeLessThan > mag)
                         {
@@ -336,7 +335,6 @@ namespace Farmageddon
 
 
             UFO other = (UFO)SpriteList["UFO"][0];
-            Vector2 OtherP = other.Pos;
             
             // An attack hits by setting the UFO's Repair flag and plays the boom sound.
             other.Repair = true;

@@ -306,8 +306,6 @@ namespace Farmageddon
 
 
 
-                float ytop = (float)Player.Clamp.Height;
-                float ypos = Player.Pos.Y;
                 float dyclamp = height / 4;
 
                 // Zoom is reset each update, then grows by up to 0.3 as the UFO drops below the
@@ -349,10 +347,9 @@ namespace Farmageddon
                 {
                     GamePad.SetVibration(PlayerIndex.One, 0f, 0f);
                     sei.Stop();
-                    String badEnd = "YOU WIN!";
                     
                     this.ScreenManager.AddScreen(new BackgroundScreen("Victory"));
-                    this.ScreenManager.AddScreen(new EndGameScreen(badEnd, true));
+                    this.ScreenManager.AddScreen(new EndGameScreen("YOU WIN!", true));
                     
                 }
 
@@ -360,10 +357,9 @@ namespace Farmageddon
                 {
                     GamePad.SetVibration(PlayerIndex.One, 0f, 0f);
                     sei.Stop();
-                    String badEnd = "You ran out of fuel!";
                     
                     this.ScreenManager.AddScreen(new BackgroundScreen("Defeat"));
-                    this.ScreenManager.AddScreen(new EndGameScreen(badEnd, true));
+                    this.ScreenManager.AddScreen(new EndGameScreen("You ran out of fuel!", true));
                 }
             }
             else

@@ -74,7 +74,6 @@ namespace Farmageddon
 
             Weapons.Add(new TractorBeam(this, mContent.Load<Texture2D>("textures/Weapons/tractorbeam"), contentManager));
             Weapons.Add(new Bullzooka(this, mContent.Load<Texture2D>("textures/Weapons/reticule"), contentManager));
-            r = new System.Random();
         }
 
         public int displayCounter;
