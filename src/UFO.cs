@@ -85,7 +85,7 @@ namespace Farmageddon
             if (Ammo > 0)
             {   
                 counter++;
-                if (counter > 600)
+                if (counter > restockTime)
                 {
                     counter = 1;
                 }
@@ -177,7 +177,7 @@ namespace Farmageddon
             // frames.
             fuel -= (FUEL_LOSS) * ((Repair) ? 3 : 1) * ((Ratio == 0) ? 1 : 2);
 
-            if (counter % 600 == 0)
+            if (counter % restockTime == 0)
             {
                 // Every 600 updates fuel gains Ammo × 0.42, capped at 400; for example, 50 ammo
                 // gives 21.
@@ -186,7 +186,7 @@ namespace Farmageddon
                 if (Methane_Harvested > 0)
                 {
                     fuel += Methane_Harvested;
-                    if (fuel > 400) fuel = 400;
+                    if (fuel > MAX_FUEL) fuel = MAX_FUEL;
                     display_Gained_Fuel = true;
                     
                 }
@@ -227,8 +227,8 @@ namespace Farmageddon
         public override Rectangle Bounds()
         {
             float Width = Graphic.Width * Scale;
-            float Heignht = Graphic.Height * Scale;
-            return new Rectangle((int)Pos.X, (int)Pos.Y + (int)float_offset, (int)Width, (int)Heignht);
+            float Height = Graphic.Height * Scale;
+            return new Rectangle((int)Pos.X, (int)Pos.Y + (int)float_offset, (int)Width, (int)Height);
         }
 
         public override void Draw(SpriteBatch Batch)
